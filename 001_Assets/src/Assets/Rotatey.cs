@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public partial class Rotatey : MonoBehaviour {
+	public Rotatey () {
+		rotationspeed = 80;
+	}
+	public virtual void Update() {
+		transform.Rotate(0, -Time.deltaTime * rotationspeed ,0);
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public partial class Rotatez : MonoBehaviour {
+	public Rotatez () {
+		rotationspeed = 80;
+	}
+	public virtual void Update() {
+		transform.Rotate(0, 0, -Time.deltaTime * rotationspeed);
+	}
+}
