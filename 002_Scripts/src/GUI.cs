@@ -72,6 +72,7 @@ public class PlayIntroSound : MonoBehaviour {
 		string langname = Application.systemLanguage.ToString();
 		for(int i=0; i<12; i++){ if(LanguageManager.langNames[i] == langname){ def = i; } }
 		GUISettingss.defaultLanguage = PlayerPrefs.GetInt("Language", def);
+		StartCoroutine(LanguageManager.LoadLanguage(GUISettingss.defaultLanguage));
 		
 		string vers = "Arabic,1\nChinese,1\nEnglish,1\nFrench,1\nGerman,1\nHindi,1\nItalian,1\nJapanese,1\nKorean,1\nPortuguese,1\nRussian,1\nSpanish,1";
 		GUISettingss.langsVersions = PlayerPrefs.GetString("LangVersions", vers);

@@ -2,6 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public partial class Rotatey : MonoBehaviour {
+	public float rotationspeed;
 	public Rotatey () {
 		rotationspeed = 80;
 	}

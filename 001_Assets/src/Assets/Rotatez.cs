@@ -2,6 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public partial class Rotatez : MonoBehaviour {
+	public float rotationspeed;
 	public Rotatez () {
 		rotationspeed = 80;
 	}

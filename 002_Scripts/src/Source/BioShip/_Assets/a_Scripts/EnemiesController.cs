@@ -162,7 +162,7 @@ public class EnemiesController : MonoBehaviour
         transform.position = position;
         if (GUISettingss.horSize < GUISettingss.MaxHorSize)
             GUISettingss.horSize += 2;
-        else if (GUISettingss.horSize < GUISettingss.maxVerSize)
+        else if (GUISettingss.verSize < GUISettingss.maxVerSize)
             GUISettingss.verSize++;
         CreateLevel();
         if (enemyFallLimit < fleetSize)
