@@ -63,7 +63,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> values;
-		static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Blast", "playerprefs.txt");
+		static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "Blast", "playerprefs.txt");
 
 		// Where the preferences are kept; setting it reads them from there.
 		public static string path

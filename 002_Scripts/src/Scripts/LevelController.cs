@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 [System.Serializable]
 public class LevelController : MonoBehaviour
@@ -7,7 +6,6 @@ public class LevelController : MonoBehaviour
 	public GameObject hero;
 	public AudioClip music;
 	public AudioClip sndLevelUp;
-	public float respawnTime = 1;
 
 	private GameObject heroInstance;
 	private bool heroLost;
@@ -29,17 +27,11 @@ public class LevelController : MonoBehaviour
 		{
 			heroLost = true;
 			GUISettingss.comingLives--;
-			StartCoroutine(NextHero());
-		}
-	}
-
-	public virtual IEnumerator NextHero()
-	{
-		yield return new WaitForSeconds(respawnTime);
-		if (GUISettingss.comingLives > 0)
-		{
-			GUISettingss.lives--;
-			CreateHero();
+			if (GUISettingss.lives > 1)
+			{
+				GUISettingss.lives--;
+				CreateHero();
+			}
 		}
 	}
 

@@ -121,7 +121,7 @@ public class EnemyPController : MonoBehaviour {
 			if(currentPath == 0){ GoStraight(); }
 			else{ GoZigZag(); }
 			pathCurrStep = pathCurrStep +1;
-			transform.Rotate(transform.forward, angleStep);
+			transform.Rotate(transform.forward, angleStep, Space.World);
 		}
 	}
 	
