@@ -48,6 +48,14 @@ public abstract class Play : IDisposable
 
 	protected static void Wait(float seconds) { Engine.Run(seconds); }
 
+	// Plays on until the condition holds, for at most the given game time; says whether it came to hold.
+	protected static bool Within(float seconds, Func<bool> condition)
+	{
+		for (float end = Time.time + seconds; Time.time < end; Engine.Frame())
+			if (condition()) return true;
+		return condition();
+	}
+
 	protected static GUIRecord Drawn(string text) { return GUI.drawn.FirstOrDefault(r => r.text == text); }
 	protected static bool Shows(string text) { return Drawn(text) != null; }
 
