@@ -22,6 +22,8 @@ public abstract class Play : IDisposable
 		Application.systemLanguage = SystemLanguage.English;
 		UnityEngine.Random.InitState(7);
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
+		PlayIntroSound.mobile = false;
+		Analytiks.session = 0;
 		Scenes.Register();
 	}
 

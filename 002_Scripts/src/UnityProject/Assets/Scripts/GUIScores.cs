@@ -181,7 +181,7 @@ public class GUIScores: MonoBehaviour{
 					words = lines[i].Split(" "[0]);
 					numberlist = numberlist + "\n\n" + words[0];
 					playerlist = playerlist + "\n\n" + lines[i].Substring(words[0].Length,lines[i].Length-words[words.Length-1].Length-words[0].Length);
-					playerlist = playerlist.Substring(0,playerlist.Length-words[0].Length);
+					playerlist = playerlist.Substring(0,playerlist.Length-1);
 			
 					scorelist = scorelist + "\n\n" + string.Format ("{0:n0}", int.Parse(words[words.Length-1]));
 					}
