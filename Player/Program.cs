@@ -48,6 +48,7 @@ public static class Program
 				Input.mousePosition = new Vector3(Number(w[1]), Screen.height - Number(w[2]), 0);
 				Input.Press("Mouse0");
 				Input.Release("Mouse0");
+				Engine.Frame();
 				break;
 			case "type": GUI.pendingText = line.Substring(line.IndexOf(' ') + 1); break;
 			case "touch":
