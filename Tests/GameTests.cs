@@ -61,6 +61,7 @@ public class GameTests : Play
 	public void WhenEveryEnemyIsGoneTheLevelRisesWithALargerFormation()
 	{
 		Boot();
+		Hero().health = 1000;
 		int width = GUISettingss.horSize;
 		foreach (EnemyController enemy in All<EnemyController>()) Object.Destroy(enemy.gameObject);
 		Wait(2.1f);
@@ -70,6 +71,17 @@ public class GameTests : Play
 		Assert.NotEmpty(All<EnemyController>());
 		Wait(4);
 		Assert.False(Shows("Entering Level 2"));
+
+		int rows = GUISettingss.verSize;
+		while (GUISettingss.horSize < GUISettingss.MaxHorSize)
+		{
+			int level = GUISettingss.level;
+			foreach (EnemyController enemy in All<EnemyController>()) Object.Destroy(enemy.gameObject);
+			Assert.True(Within(5, () => GUISettingss.level > level));
+			Assert.Equal(rows, GUISettingss.verSize);
+		}
+		foreach (EnemyController enemy in All<EnemyController>()) Object.Destroy(enemy.gameObject);
+		Assert.True(Within(5, () => GUISettingss.verSize == rows + 1));
 	}
 
 	[Fact]

@@ -105,9 +105,8 @@ namespace UnityEngine
 
 		public static bool Toggle(Rect position, bool value, string text)
 		{
-			GUIRecord record = null;
 			Rect screen = Record("Toggle", position, text, null);
-			record = drawing[drawing.Count - 1];
+			GUIRecord record = drawing[drawing.Count - 1];
 			if (Clicked(screen)) value = !value;
 			record.state = value ? "on" : "off";
 			return value;

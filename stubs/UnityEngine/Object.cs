@@ -157,13 +157,10 @@ namespace UnityEngine
 				if (value != null) value.children.Add(this);
 			}
 		}
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
 		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
@@ -190,7 +187,6 @@ namespace UnityEngine
 			Vector3 direction = worldPosition - position;
 			if (direction.magnitude > 0) rotation = Quaternion.LookRotation(direction, Vector3.up);
 		}
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 
 	public class Collider : Component
@@ -217,7 +213,6 @@ namespace UnityEngine
 		public void Play() { PlayClip(clip, loop); }
 		public void PlayOneShot(AudioClip oneShot) { PlayClip(oneShot, false); }
 		public void PlayOneShot(AudioClip oneShot, float volumeScale) { PlayClip(oneShot, false); }
-		public void Stop() { playingUntil = -1; }
 		void PlayClip(AudioClip played, bool looping)
 		{
 			if (played == null) return;

@@ -22,7 +22,6 @@ namespace UnityEngine
 		readonly System.Threading.Tasks.Task request;
 		public string text { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return request.IsCompleted; } }
 
 		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form)
@@ -94,7 +93,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Values()[key] = value.ToString(); }
 		public static void SetFloat(string key, float value) { Values()[key] = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); }
 		public static void SetString(string key, string value) { Values()[key] = value; }
-		public static bool HasKey(string key) { return Values().ContainsKey(key); }
 
 		public static void Save()
 		{
