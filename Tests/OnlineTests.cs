@@ -56,6 +56,10 @@ public class OnlineTests : Play
 		Click("Scores");
 		Click("Global");
 		Assert.True(Shows(LanguageManager.GetText("ScoresInternetToGet")));
+		GUISettingss.username = "tester";
+		Scores().StartCoroutine(Scores().postScore(100));
+		Wait(0.1f);
+		Assert.True(Shows(LanguageManager.GetText("ScoresInternetToPost")));
 		using (new Server())
 		{
 			Click("Settings");
@@ -125,9 +129,9 @@ public class OnlineTests : Play
 		using (Server server = new Server())
 		{
 			Boot();
-			server.Printed("event=Load Scene scene=Game runs=5 session=0 totalsessions=9");
+			server.Printed("event=Load Scene runs=5 session=0 totalsessions=9");
 			Application.Quit();
-			server.Printed("event=Quit Game scene=Game runs=5 session=1 totalsessions=10");
+			server.Printed("event=Quit Game runs=5 session=1 totalsessions=10");
 		}
 	}
 }

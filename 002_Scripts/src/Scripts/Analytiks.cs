@@ -17,11 +17,9 @@ public class Analytiks
 		form.AddField("game", PlayIntroSound.gameNameKEY);
 		form.AddField("version", PlayIntroSound.gameversion);
 		form.AddField("event", eventName);
-		form.AddField("scene", Application.loadedLevelName);
 		form.AddField("runs", runs);
 		form.AddField("session", session);
 		form.AddField("totalsessions", totalsessions);
-		form.AddField("platform", Application.platform.ToString());
 		WWW post = new WWW(address, form);
 		yield return post;
 	}
