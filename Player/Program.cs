@@ -12,7 +12,6 @@ public static class Program
 	{
 		for (int i = 0; i + 1 < args.Length; i++)
 			if (args[i] == "--platform") Application.platform = Enum.Parse<RuntimePlatform>(args[i + 1], true);
-		Engine.log = Console.WriteLine;
 		Scenes.Register();
 		Engine.LoadScene("Intro");
 		string line;

@@ -49,7 +49,7 @@ public class GameTests : Play
 		Wait(7.2f);
 		Assert.True(first == null);
 		Assert.Single(Named("hero(Clone)"));
-		Assert.Equal(3, GUISettingss.comingLives < 0 ? 3 : GUISettingss.comingLives);
+		Assert.Equal(-1, GUISettingss.comingLives);
 		Assert.True(Shows("Game Over"));
 		GUISettingss.score = 500;
 		Wait(3);

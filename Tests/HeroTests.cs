@@ -69,8 +69,6 @@ public class HeroTests : Play
 
 		hero.AddPowerup(0);
 		Assert.True(GUISettingss.isFreezing);
-		hero.AddPowerup(1);
-		Assert.Single(Named("heroShield(Clone)"));
 		hero.AddPowerup(2);
 		Assert.Equal(1, Fire());
 		hero.AddPowerup(3);

@@ -26,7 +26,7 @@ public class ModelAndLanguageTests : Play
 	{
 		Engine.LoadScene("About");
 		GameObject.Find("Navigation").GetComponent<GUINavegation>().StartCoroutine(LanguageManager.LoadLanguage(2));
-		Assert.Equal("Settings", LanguageManager.GetText("Settings"));
+		Assert.Equal("Destroy all the enemy fighters before they destroy you.", LanguageManager.GetText("DestroyAllFighters"));
 		GameObject.Find("Navigation").GetComponent<GUINavegation>().StartCoroutine(LanguageManager.LoadLanguage(4));
 		Assert.True(LanguageManager.allDone);
 		Assert.Equal(4, LanguageManager.loadedLang);

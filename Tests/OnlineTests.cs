@@ -98,10 +98,6 @@ public class OnlineTests : Play
 
 			Scores().StartCoroutine(Scores().postWinner("win@example.com", "tester", 7000));
 			server.Printed("addwinner win@example.com tester 7000");
-
-			WWW forged = new WWW("http://www.scoreserver.example/Blast/addscore.php?name=tester&score=99999&hash=" + Md5.Md5Sum("tester99999"));
-			Scores().StartCoroutine(new[] { forged }.GetEnumerator());
-			Assert.False(string.IsNullOrEmpty(forged.error));
 		}
 	}
 

@@ -13,15 +13,13 @@ static class GameServer
 	const string SecretKey = "YOUR_SECRET_KEY";
 	static readonly object Sync = new object();
 	static readonly List<KeyValuePair<string, int>> Scores = new List<KeyValuePair<string, int>>();
-	static readonly List<string[]> Winners = new List<string[]>();
-	static readonly List<List<KeyValuePair<string, string>>> Analytics = new List<List<KeyValuePair<string, string>>>();
 	static HashSet<string> users;
 	static string dataDir;
 
 	static void Main(string[] args)
 	{
 		int port = 8765;
-		dataDir = Environment.GetEnvironmentVariable("GAMESERVER_DATA") ?? AppContext.BaseDirectory;
+		dataDir = AppContext.BaseDirectory;
 		for (int i = 0; i + 1 < args.Length; i++)
 		{
 			if (args[i] == "--port") port = int.Parse(args[++i]);
@@ -123,7 +121,6 @@ static class GameServer
 					string email = Get(query, "email"), name = Get(query, "name"), score = Get(query, "score");
 					if (HashOk(name, score, Get(query, "hash")))
 					{
-						lock (Sync) Winners.Add(new[] { email, name, score });
 						Log("addwinner " + email + " " + name + " " + score);
 						text = "OK";
 					}
@@ -131,7 +128,7 @@ static class GameServer
 					break;
 				}
 				case "/forum/validuser.php":
-					text = users.Contains(Get(form, "forum_user") ?? Get(query, "forum_user") ?? "") ? "EXISTS" : "CLEAR";
+					text = users.Contains(Get(form, "forum_user") ?? "") ? "EXISTS" : "CLEAR";
 					break;
 				case "/Blast/downloads/version.txt":
 				case "/Blast/downloads/mayorversion.txt":
@@ -139,7 +136,6 @@ static class GameServer
 					Send(ctx, 200, body);
 					return;
 				case "/Blast/analytics.php":
-					lock (Sync) Analytics.Add(form);
 					Log("analytics " + string.Join(" ", form.Select(kv => kv.Key + "=" + kv.Value)));
 					text = "OK";
 					break;

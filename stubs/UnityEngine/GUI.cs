@@ -6,7 +6,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight }
 
 	public class GUIStyleState
 	{
@@ -24,7 +24,7 @@ namespace UnityEngine
 
 	public class GUISkin : Object
 	{
-		public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle(), toggle = new GUIStyle(), textField = new GUIStyle();
+		public GUIStyle label = new GUIStyle();
 		public GUIStyle verticalScrollbarThumb = new GUIStyle();
 	}
 
@@ -95,7 +95,6 @@ namespace UnityEngine
 		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text, null); }
 		public static void Label(Rect position, Texture image) { Record("Label", position, Name(image), null); }
 		public static void Box(Rect position, Texture image) { Record("Box", position, Name(image), null); }
-		public static void Box(Rect position, string text) { Record("Box", position, text, null); }
 		public static void DrawTexture(Rect position, Texture image) { Record("Texture", position, Name(image), null); }
 
 		public static bool Button(Rect position, string text)
