@@ -27,7 +27,7 @@ public static class Program
 				Console.WriteLine("? " + line + " (wait SECONDS, axis NAME VALUE, press NAME, release NAME, mouse X Y, click X Y, type TEXT, touch FINGER PHASE X Y, screen, objects, quit)");
 			}
 		}
-		if (!Application.quitting) Application.Quit();
+		if (!Application.quitting) Run("quit");
 	}
 
 	static float Number(string s) { return float.Parse(s, C); }
@@ -59,7 +59,10 @@ public static class Program
 			case "objects":
 				foreach (GameObject go in Engine.Objects()) Console.WriteLine(go.name + " " + go.transform.position);
 				break;
-			case "quit": Application.Quit(); break;
+			case "quit":
+				Application.Quit();
+				while (!Application.quitting) Engine.Frame();
+				break;
 			default: throw new FormatException();
 		}
 	}

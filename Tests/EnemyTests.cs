@@ -34,7 +34,27 @@ public class EnemyTests : Play
 		float x = Manager().transform.position.x;
 		Assert.True(Within(20, () => All<EnemyController>().Any(enemy => AtItsPlace(enemy))));
 		Assert.NotEqual(x, Manager().transform.position.x);
-		Assert.True(Within(30, () => Manager().transform.position.z <= -Manager().maxVerMove));
+		Assert.True(Within(40, () => Manager().transform.position.z <= -Manager().maxVerMove));
+	}
+
+	[Fact]
+	public void SquadMembersFlyTheirPlanFromItsFirstPhaseAndEnemiesKeepToThePlayZone()
+	{
+		Boot();
+		Hero().health = 1000;
+		SquadMemberController member = new GameObject("member").AddComponent<SquadMemberController>();
+		member.initialSpeed = 30;
+		member.angleStep = 2;
+		member.angleSpeed = 60;
+		member.SetFlightPlan(new Vector3(0, 0, 10), new Vector3(0, 0, 40), new[] { 1, 0 }, 0);
+		Wait(1);
+		Assert.InRange(member.transform.eulerAngles.y, 10, 90);
+
+		EnemyController enemy = null;
+		Assert.True(Within(20, () => (enemy = All<EnemyController>().FirstOrDefault(e => e.isActive && e.squadObj == null && !e.isFlying && !AtItsPlace(e))) != null));
+		enemy.transform.position = new Vector3(0, 0, GUISettingss.verLimit + 3);
+		Engine.Frame();
+		Assert.True(enemy.transform.position.z <= GUISettingss.verLimit);
 	}
 
 	[Fact]

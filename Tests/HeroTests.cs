@@ -4,14 +4,14 @@ using Xunit;
 
 public class HeroTests : Play
 {
-	static int Fire(string button = "Fire")
+	static int Fire(string button = "Fire", float after = 0.4f)
 	{
 		int before = Named("heroBullet(Clone)").Length;
 		Input.Press(button);
 		Engine.Frame();
 		Input.Release(button);
 		int made = Named("heroBullet(Clone)").Length - before;
-		Wait(0.4f);
+		Wait(after);
 		return made;
 	}
 
@@ -70,12 +70,16 @@ public class HeroTests : Play
 		hero.AddPowerup(0);
 		Assert.True(GUISettingss.isFreezing);
 		hero.AddPowerup(2);
+		Assert.Equal(1, Fire("Fire", 0.2f));
 		Assert.Equal(1, Fire());
 		hero.AddPowerup(3);
 		Assert.Equal(3, Fire());
 		hero.AddPowerup(4);
 		Assert.Equal(3, Fire());
-		Assert.Contains(Named("heroBullet(Clone)"), b => b.transform.eulerAngles.y > 10 && b.transform.eulerAngles.y < 350);
+		Transform spread = Named("heroBullet(Clone)").First(b => b.transform.eulerAngles.y > 10 && b.transform.eulerAngles.y < 180).transform;
+		Vector3 from = spread.position;
+		Engine.Frame();
+		Assert.Equal(20, Vector3.Angle(spread.position - from, Vector3.forward), 1);
 		hero.AddPowerup(5);
 		Fire();
 		Assert.Single(Named("heroLaser(Clone)"));

@@ -16,6 +16,8 @@ public class ModelAndLanguageTests : Play
 
 		Click("Game");
 		Hero().AddPowerup(1);
+		Hero().AddPowerup(1);
+		Assert.False(GUISettingss.isFreezing);
 		Transform shield = Named("heroShield(Clone)").Single().transform;
 		Wait(0.5f);
 		Assert.Equal(360 - 40, shield.eulerAngles.z, 1);

@@ -49,7 +49,8 @@ public class StartAndScreensTests : Play
 		Assert.Contains("VolumeBG\t0.25", File.ReadAllLines(PlayerPrefs.path));
 		GUISettingss.fighterColor = 5;
 		Application.Quit();
-		Assert.True(Application.quitting);
+		Assert.False(Application.quitting);
+		Assert.True(Within(1, () => Application.quitting));
 		Assert.Contains("FighterColor\t5", File.ReadAllLines(PlayerPrefs.path));
 	}
 

@@ -42,7 +42,7 @@ public class EnemyBulletController : MonoBehaviour {
 		
 		// when lifetime is over destroy object
 		timeCounter = Time.time - offsetTime;
-		if(timeCounter % 60 >= lifeTime)
+		if(timeCounter >= lifeTime)
 		{
 			// distroy this object
 			Destroy(this.gameObject);

@@ -317,7 +317,7 @@ public class EnemyController : MonoBehaviour {
 			clamped.x = Mathf.Clamp(transform.position.x, -GUISettingss.horLimit, GUISettingss.horLimit);
 			transform.position = clamped;
 			clamped = transform.position;
-			clamped.z = Mathf.Clamp(transform.position.z, -GUISettingss.verLimit, GUISettingss.horLimit);
+			clamped.z = Mathf.Clamp(transform.position.z, -GUISettingss.verLimit, GUISettingss.verLimit);
 			transform.position = clamped;
 		}
 		
@@ -557,11 +557,11 @@ public class EnemyController : MonoBehaviour {
 	// move enemy in zig-zag way
 	public virtual void GoZigZag (){
 		// if current angle is destination then change it by angle step
-		if(Mathf.Abs(transform.rotation.eulerAngles.y - zigZagAngles[zigZagIndex]) >= angleStep)
+		if(Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.y, zigZagAngles[zigZagIndex])) >= angleStep)
 		{
 			// decide which way to rotate
 			float t =
-				transform.rotation.eulerAngles.y <= zigZagAngles[zigZagIndex] ?
+				Mathf.DeltaAngle(transform.rotation.eulerAngles.y, zigZagAngles[zigZagIndex]) >= 0 ?
 					angleStep : -angleStep;
 			
 			// first make a horizontal rotation

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 [System.Serializable]
 public class GUINavegation : MonoBehaviour
@@ -13,6 +14,7 @@ public class GUINavegation : MonoBehaviour
     private int maxwidth;
     private int maxheight;
     private bool isMobile;
+    private bool quitLogged;
 
     public virtual void Start()
     {
@@ -76,8 +78,17 @@ public class GUINavegation : MonoBehaviour
 
     public virtual void OnApplicationQuit()
     {
+        if (quitLogged)
+            return;
+        quitLogged = true;
         Application.CancelQuit();
-        StartCoroutine(Analytiks.LogEvent("Quit Game"));
+        StartCoroutine(LogQuitAndSavePrefs());
+    }
+
+    // The quit waits for the analytics post, then saves and quits again.
+    public virtual IEnumerator LogQuitAndSavePrefs()
+    {
+        yield return StartCoroutine(Analytiks.LogEvent("Quit Game"));
         SavePrefs(true);
     }
 

@@ -14,15 +14,15 @@ public class HeroBulletController : MonoBehaviour
     {
         offsetTime = Time.time;
         timeCounter = 0;
-        transform.LookAt(transform.forward*5000);
+        transform.LookAt(transform.position + transform.forward*5000);
     }
     
     // Update is called once per frame
     public void Update()
     {
-        transform.Translate(transform.forward*Time.deltaTime*speed);
+        transform.Translate(transform.forward*Time.deltaTime*speed, Space.World);
         timeCounter = Time.time - offsetTime;
-        if(timeCounter % 60 >= lifeTime)
+        if(timeCounter >= lifeTime)
             Destroy(gameObject);
     }
 }

@@ -194,7 +194,7 @@ public class SquadMemberController : MonoBehaviour {
 		numOfPhases = flightPlan.Length;
 		innerFlightPlan = new int[flightPlan.Length];
 		
-		for (int i = 1; i < flightPlan.Length; i++)
+		for (int i = 0; i < flightPlan.Length; i++)
 			innerFlightPlan[i] = flightPlan[i];
 		
 		transform.position = pInit;
@@ -216,8 +216,8 @@ public class SquadMemberController : MonoBehaviour {
 	
 	public virtual void GoZigZag (){
 		//Turning
-		if (Mathf.Abs(transform.rotation.eulerAngles.y - zigZagAngles[zigZagIndex]) >= angleStep){
-			float moveAngle = (transform.rotation.eulerAngles.y <= zigZagAngles[zigZagIndex])? angleStep : -angleStep;
+		if (Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.y, zigZagAngles[zigZagIndex])) >= angleStep){
+			float moveAngle = (Mathf.DeltaAngle(transform.rotation.eulerAngles.y, zigZagAngles[zigZagIndex]) >= 0)? angleStep : -angleStep;
 			transform.Rotate(Vector3.up, moveAngle * Time.deltaTime * angleSpeed, Space.World);
 		} else
 			zigZagIndex++;

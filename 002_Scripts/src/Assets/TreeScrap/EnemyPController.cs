@@ -178,6 +178,7 @@ public class EnemyPController : MonoBehaviour {
 
 		// SOUND
 		GetComponent<AudioSource>().loop = false;
+		gameObject.name = "enemy_p(Destroyed)";
 		if(canPlaySound && (UnityEngine.GameObject.Find("enemy_p(Clone)") != null) ){((EnemyPController)UnityEngine.GameObject.Find("enemy_p(Clone)").GetComponent(typeof(EnemyPController))).canPlaySound = true;}
 		GetComponent<AudioSource>().volume = GetComponent<AudioSource>().volume = GUISettingss.volumeFX;
 		GetComponent<AudioSource>().PlayOneShot (sndExplosion); 
@@ -215,8 +216,8 @@ public class EnemyPController : MonoBehaviour {
 	}
 	
 	public virtual void GoZigZag(){
-		if(Mathf.Abs(transform.rotation.eulerAngles.y - zigZagAngles[zigZagIndex])>= angleStep){
-			float dir = (transform.rotation.eulerAngles.y <= zigZagAngles[zigZagIndex])? angleStep : -angleStep;
+		if(Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.y, zigZagAngles[zigZagIndex]))>= angleStep){
+			float dir = (Mathf.DeltaAngle(transform.rotation.eulerAngles.y, zigZagAngles[zigZagIndex]) >= 0)? angleStep : -angleStep;
 			
 			float fff = transform.rotation.eulerAngles.y + dir;
 			var q = transform.rotation;

@@ -257,6 +257,12 @@ public class HeroController : MonoBehaviour {
 								dpadY = 1;
 							}
 						}
+						
+						if( touch.fingerId == this.slideTouchNum && touch.phase == TouchPhase.Ended ) {
+							this.slideTouchNum = -1;
+							GUIGame.deltaX = 0;
+							GUIGame.deltaY = 0;
+						}
 					}
 				}
 				else {
@@ -385,6 +391,8 @@ public class HeroController : MonoBehaviour {
 									hasAMove = true;
 								}
 							}	
+							if( touch.fingerId == this.slideTouchNum && touch.phase == TouchPhase.Ended )
+								this.slideTouchNum = -1;
 						}
 					}
 					else
@@ -551,6 +559,7 @@ public class HeroController : MonoBehaviour {
 	public virtual void AddPowerup( int powerupType ) {
 		if(powerupType > 1) {
 			fireType = powerupType;
+			fireFrequency = 0.3F;
 			
 			if(fireType == 2)
 				fireFrequency = 0.15F;
@@ -566,11 +575,10 @@ public class HeroController : MonoBehaviour {
 			}
 			
 			powerupOffsetTime = Time.time;
-			fireFrequency = 0.3F;
 		}
 		else if(powerupType == 1 && inShield == null)
 			inShield = Instantiate(shield, new Vector3(transform.position.x, 0, transform.position.z + 1), Quaternion.identity) as GameObject;
-		else
+		else if(powerupType == 0)
 			GUISettingss.isFreezing = true;
 	}
 	

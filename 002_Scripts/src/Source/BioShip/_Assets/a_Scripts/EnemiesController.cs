@@ -379,7 +379,7 @@ public class EnemiesController : MonoBehaviour
                 yield return new WaitForSeconds(0.08f);
             }
         enemyType++;
-        if (enemyType > enemies.Length)
+        if (enemyType >= enemies.Length)
             enemyType = 0;
     }
 
