@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 [System.Serializable]
 public class EnemyPController : MonoBehaviour {
@@ -68,7 +67,7 @@ public class EnemyPController : MonoBehaviour {
 		currentPath = 0;
 		phase = 0;
 		speed = initialSpeed + (GUISettingss.level-1)*speedIncFactor*0.6f;
-		pathSteps = Convert.ToInt32(15);
+		pathSteps = 15;
 		pathCurrStep = 0;
 
 		strafeSpeed = 0;
@@ -88,7 +87,7 @@ public class EnemyPController : MonoBehaviour {
 
 		detonator = (Detonator)this.gameObject.GetComponent(typeof(Detonator));
 
-		GetComponent<AudioSource>().volume = GetComponent<AudioSource>().volume = GUISettingss.volumeFX;
+		GetComponent<AudioSource>().volume = GUISettingss.volumeFX;
 		GetComponent<AudioSource>().clip = sndFlight;
 	}
 	
@@ -98,7 +97,7 @@ public class EnemyPController : MonoBehaviour {
 		// Sound
 		if(canPlaySound && !soundReady){
 			soundReady = true;
-			GetComponent<AudioSource>().volume = GetComponent<AudioSource>().volume = GUISettingss.volumeFX;
+			GetComponent<AudioSource>().volume = GUISettingss.volumeFX;
 			GetComponent<AudioSource>().Play();
 		}
 
@@ -146,7 +145,7 @@ public class EnemyPController : MonoBehaviour {
 		for (int i = 1; i < flightPlan.Length; i++) {
 			if(flightPlan[i]>=3){
 				if(!firstTime){firstTime = true;}
-				else{flightPlan[i] = UnityEngine.Random.Range(0,3);}
+				else{flightPlan[i] = Random.Range(0,3);}
 			} 
 
 			innerFlightPlan[i] = flightPlan[i];
@@ -179,8 +178,8 @@ public class EnemyPController : MonoBehaviour {
 		// SOUND
 		GetComponent<AudioSource>().loop = false;
 		gameObject.name = "enemy_p(Destroyed)";
-		if(canPlaySound && (UnityEngine.GameObject.Find("enemy_p(Clone)") != null) ){((EnemyPController)UnityEngine.GameObject.Find("enemy_p(Clone)").GetComponent(typeof(EnemyPController))).canPlaySound = true;}
-		GetComponent<AudioSource>().volume = GetComponent<AudioSource>().volume = GUISettingss.volumeFX;
+		if(canPlaySound && (GameObject.Find("enemy_p(Clone)") != null) ){((EnemyPController)GameObject.Find("enemy_p(Clone)").GetComponent(typeof(EnemyPController))).canPlaySound = true;}
+		GetComponent<AudioSource>().volume = GUISettingss.volumeFX;
 		GetComponent<AudioSource>().PlayOneShot (sndExplosion); 
 
 		isActive = false;
@@ -188,9 +187,9 @@ public class EnemyPController : MonoBehaviour {
 		if(hasPowerup){
 			Instantiate(powerUp, transform.position, Quaternion.identity);
 		}
-		int kkkkk = 1000;
+		int farDistance = 1000;
 		Vector3 pos = transform.position;
-		pos.z = kkkkk;
+		pos.z = farDistance;
 		transform.position = pos;
 		GUISettingss.score = GUISettingss.score + score;
 	}
@@ -200,14 +199,14 @@ public class EnemyPController : MonoBehaviour {
 
 		// SOUND
 		GetComponent<AudioSource>().loop = false;
-		GetComponent<AudioSource>().volume = GetComponent<AudioSource>().volume = GUISettingss.volumeFX;
+		GetComponent<AudioSource>().volume = GUISettingss.volumeFX;
 		GetComponent<AudioSource>().PlayOneShot (sndExplosion); 
 
 		isActive = false;
 		isDisposable = true;
-		int kkkkk = 1000;
+		int farDistance = 1000;
 		Vector3 pos = transform.position;
-		pos.z = kkkkk;
+		pos.z = farDistance;
 		transform.position = pos;
 	}
 	
@@ -219,21 +218,21 @@ public class EnemyPController : MonoBehaviour {
 		if(Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.y, zigZagAngles[zigZagIndex]))>= angleStep){
 			float dir = (Mathf.DeltaAngle(transform.rotation.eulerAngles.y, zigZagAngles[zigZagIndex]) >= 0)? angleStep : -angleStep;
 			
-			float fff = transform.rotation.eulerAngles.y + dir;
-			var q = transform.rotation;
-			var eulerAngles = q.eulerAngles;
-			eulerAngles.y = fff;
-			q.eulerAngles = eulerAngles;
-			transform.rotation = q;
+			float newAngle = transform.rotation.eulerAngles.y + dir;
+			var rotation = transform.rotation;
+			var eulerAngles = rotation.eulerAngles;
+			eulerAngles.y = newAngle;
+			rotation.eulerAngles = eulerAngles;
+			transform.rotation = rotation;
 		}
 		else{zigZagIndex++;}
 		if(zigZagIndex >= zigZagAngles.Length){
-			float ff = zigZagAngles[zigZagAngles.Length-1];
-			var q = transform.rotation;
-			var eulerAngles = q.eulerAngles;
-			eulerAngles.y = ff;
-			q.eulerAngles = eulerAngles;
-			transform.rotation = q;
+			float lastAngle = zigZagAngles[zigZagAngles.Length-1];
+			var rotation = transform.rotation;
+			var eulerAngles = rotation.eulerAngles;
+			eulerAngles.y = lastAngle;
+			rotation.eulerAngles = eulerAngles;
+			transform.rotation = rotation;
 			
 			currentPath = 0;
 		}
@@ -246,15 +245,15 @@ public class EnemyPController : MonoBehaviour {
 			float dir = (currentPath%2 == 1)? -angleStep : angleStep;
 			zStep = zStep + dir;
 			
-			float ff = transform.eulerAngles.y + dir;
+			float newAngle = transform.eulerAngles.y + dir;
 			var eulerAngles = transform.eulerAngles;
-			eulerAngles.y = ff;
+			eulerAngles.y = newAngle;
 			transform.eulerAngles = eulerAngles;
 		}
 		else{ 
-			float ff = destAngle;
+			float finalAngle = destAngle;
 			var eulerAngles = transform.eulerAngles;
-			eulerAngles.y = ff;
+			eulerAngles.y = finalAngle;
 			transform.eulerAngles = eulerAngles;
 			currentPath = 0;
 		}
