@@ -357,7 +357,7 @@ public class EnemiesController : MonoBehaviour
         for (int i = 0; i < squad.Length; i++)
             if (squad[i] != -1)
             {
-                memberScript = squadMember[squad[i]].AddComponent<SquadMemberController>() as SquadMemberController;
+                memberScript = squadMember[squad[i]].AddComponent<SquadMemberController>();
                 memberScript.leader = null;
                 if (i > 0)
                     if (squad[i - 1] != -1)

@@ -560,16 +560,16 @@ public class EnemyController : MonoBehaviour {
 		if(Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.y, zigZagAngles[zigZagIndex])) >= angleStep)
 		{
 			// decide which way to rotate
-			float t =
+			float moveAngle =
 				Mathf.DeltaAngle(transform.rotation.eulerAngles.y, zigZagAngles[zigZagIndex]) >= 0 ?
 					angleStep : -angleStep;
 			
 			// first make a horizontal rotation
-			this.transform.Rotate (Vector3.up, t * Time.deltaTime*angleSpeed, Space.World);
+			this.transform.Rotate (Vector3.up, moveAngle * Time.deltaTime*angleSpeed, Space.World);
 			
 			// the second movement is making move straight forward
 			// but simultiniously make movement backwards to the first rotation axis
-			transform.Rotate( transform.forward, -t * Time.deltaTime * speed, Space.World );
+			transform.Rotate( transform.forward, -moveAngle * Time.deltaTime * speed, Space.World );
 		}
 		else
 		{
@@ -597,16 +597,16 @@ public class EnemyController : MonoBehaviour {
 		// check if current amgle offsets a destination angle
 		if(Mathf.Abs(transform.rotation.eulerAngles.y - destAngle) >= angleStep)
 		{
-			float t4 = currentPath % 2 == 1 ? -angleStep : angleStep;
+			float moveAngle = currentPath % 2 == 1 ? -angleStep : angleStep;
 			
 			// add to z rotation counter
-			zStep += t4;
+			zStep += moveAngle;
 			
 			// horizontal rotation
-			this.transform.Rotate (Vector3.up, t4 * Time.deltaTime*angleSpeed, Space.World);
+			this.transform.Rotate (Vector3.up, moveAngle * Time.deltaTime*angleSpeed, Space.World);
 			// backward horizontal rotation (but not when z angle is greater or less then certain value)
 			if(zStep > -90 && zStep < 90)
-				transform.Rotate( transform.forward, -t4 * Time.deltaTime * speed, Space.World );
+				transform.Rotate( transform.forward, -moveAngle * Time.deltaTime * speed, Space.World );
 		}
 		else
 		{

@@ -101,7 +101,7 @@ public class GUIGame : MonoBehaviour
                     GUI.Box(new Rect(maxwidth * 0.5f - 512, maxheight * 0.5f - 256, 1024, 512), instKeybo);
 
             GUI.skin.label.fontSize = 44;
-            Color tempI = GUI.skin.label.normal.textColor;
+            Color labelColor = GUI.skin.label.normal.textColor;
             GUI.skin.label.normal.textColor = Color.red;
             GUI.Label(new Rect(maxwidth * 0.5f - 420, maxheight * 0.5f - 200, 500, 120), LanguageManager.GetText("Mission Debrief"));
             if (LanguageManager.langNames[LanguageManager.loadedLang] == "Arabic")
@@ -110,7 +110,7 @@ public class GUIGame : MonoBehaviour
                 GUI.skin.label.alignment = TextAnchor.UpperLeft;
             
             GUI.skin.label.fontSize = 20;
-            GUI.skin.label.normal.textColor = tempI;
+            GUI.skin.label.normal.textColor = labelColor;
             GUI.Label(new Rect(maxwidth * 0.5f - 420, maxheight * 0.5f - 90, 350, 110), LanguageManager.GetText("DestroyAllFighters"));
             GUI.Label(new Rect(maxwidth * 0.5f - 420, maxheight * 0.5f - 5, 350, 110), LanguageManager.GetText("PurplePowerUps"));
             GUI.Label(new Rect(maxwidth * 0.5f - 420, maxheight * 0.5f + 95, 350, 110), LanguageManager.GetText("IdentifyPowerUps"));

@@ -48,7 +48,7 @@ public class GUINavegation : MonoBehaviour
         else
             gamebuttontitle = LanguageManager.GetText("Game");
         GUI.skin = skinleft;
-        if (GUI.Button(new Rect((maxwidth >> 1) - 240, 0, 120, 60), gamebuttontitle))
+        if (GUI.Button(new Rect((maxwidth / 2) - 240, 0, 120, 60), gamebuttontitle))
         {            
             if (gamebuttontitle == LanguageManager.GetText("New Game"))
                 GUISettingss.startNewGame = true;
@@ -57,23 +57,23 @@ public class GUINavegation : MonoBehaviour
             Application.LoadLevel("Game");
         }
         GUI.skin = skincenter;
-        if (GUI.Button(new Rect((maxwidth >> 1) - 120, 0, 120, 60), LanguageManager.GetText("Settings")))
+        if (GUI.Button(new Rect((maxwidth / 2) - 120, 0, 120, 60), LanguageManager.GetText("Settings")))
             Application.LoadLevel("Settings");
         GUI.skin = skincenter;
-        if (GUI.Button(new Rect((maxwidth >> 1), 0, 120, 60), LanguageManager.GetText("Scores")))
+        if (GUI.Button(new Rect((maxwidth / 2), 0, 120, 60), LanguageManager.GetText("Scores")))
             Application.LoadLevel("Scores");
         GUI.skin = skinright;
-        if (GUI.Button(new Rect((maxwidth >> 1) + 120, 0, 120, 60), LanguageManager.GetText("About")))
+        if (GUI.Button(new Rect((maxwidth / 2) + 120, 0, 120, 60), LanguageManager.GetText("About")))
             Application.LoadLevel("About");
 
         GUI.skin = skincenter;
         if (Application.loadedLevelName == "Settings")
-            GUI.SelectionGrid(new Rect((maxwidth >> 1) - 120, 0, 120, 60), 0, new string[1] { LanguageManager.GetText("Settings") }, 1);
+            GUI.SelectionGrid(new Rect((maxwidth / 2) - 120, 0, 120, 60), 0, new string[1] { LanguageManager.GetText("Settings") }, 1);
         if (Application.loadedLevelName == "Scores")
-            GUI.SelectionGrid(new Rect((maxwidth >> 1), 0, 120, 60), 0, new string[1] { LanguageManager.GetText("Scores") }, 1);
+            GUI.SelectionGrid(new Rect((maxwidth / 2), 0, 120, 60), 0, new string[1] { LanguageManager.GetText("Scores") }, 1);
         GUI.skin = skinright;
         if (Application.loadedLevelName == "About")
-            GUI.SelectionGrid(new Rect((maxwidth >> 1) + 120, 0, 120, 60), 0, new string[1] { LanguageManager.GetText("About") }, 1);
+            GUI.SelectionGrid(new Rect((maxwidth / 2) + 120, 0, 120, 60), 0, new string[1] { LanguageManager.GetText("About") }, 1);
     }
 
     public virtual void OnApplicationQuit()

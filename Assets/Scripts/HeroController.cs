@@ -82,7 +82,7 @@ public class HeroController : MonoBehaviour {
 	private Vector2 joyCenter;
 	private float maxMove;
 	private float mult;
-	private float tlum;
+	private float inverseMult;
 	
 	public HeroController() {
 		buttonTouchNum = -1;
@@ -123,7 +123,7 @@ public class HeroController : MonoBehaviour {
 		
 		// JOYSTICK GRAPHICS
 		mult = (1.0F * Screen.width / GUISettingss.widthLimit);
-		tlum = 1 / mult;
+		inverseMult = 1 / mult;
 		
 		buttonRect = new Rect(Screen.width - 240 * mult, 0, 240 * mult, 240 * mult);
 		padRect = new Rect(0, 0, 240 * mult, 240 * mult);
@@ -238,22 +238,22 @@ public class HeroController : MonoBehaviour {
 							var pos = touch.position - joyCenter;
 							pos = Vector2.ClampMagnitude (pos, maxMove);
 							
-							GUIGame.deltaX = (int) (pos.x * tlum);
-							GUIGame.deltaY = (int) (-pos.y * tlum);
+							GUIGame.deltaX = (int) (pos.x * inverseMult);
+							GUIGame.deltaY = (int) (-pos.y * inverseMult);
 							
-							if( ( GUIGame.deltaX > maxMove * tlum * 0.3F ) ) {
+							if( ( GUIGame.deltaX > maxMove * inverseMult * 0.3F ) ) {
 								dpadX = 1;
 							}
 							
-							if( ( GUIGame.deltaX < -maxMove * tlum * 0.3F ) ) {
+							if( ( GUIGame.deltaX < -maxMove * inverseMult * 0.3F ) ) {
 								dpadX = -1;
 							}
 							
-							if( ( GUIGame.deltaY > maxMove * tlum * 0.3F) ) {
+							if( ( GUIGame.deltaY > maxMove * inverseMult * 0.3F) ) {
 								dpadY = -1;
 							}
 							
-							if( ( GUIGame.deltaY < -maxMove * tlum * 0.3F ) ) {
+							if( ( GUIGame.deltaY < -maxMove * inverseMult * 0.3F ) ) {
 								dpadY = 1;
 							}
 						}

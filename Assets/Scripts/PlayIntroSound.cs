@@ -70,7 +70,7 @@ public class PlayIntroSound : MonoBehaviour {
 		int def = 0;
 		if(appStore == AppStore.TresDm){ def = 5; }
 		string langname = Application.systemLanguage.ToString();
-		for(int i=0; i<12; i++){ if(LanguageManager.langNames[i] == langname){ def = i; } }
+		for(int i=0; i<LanguageManager.langNames.Length; i++){ if(LanguageManager.langNames[i] == langname){ def = i; } }
 		GUISettingss.defaultLanguage = PlayerPrefs.GetInt("Language", def);
 		StartCoroutine(LanguageManager.LoadLanguage(GUISettingss.defaultLanguage));
 		

@@ -31,8 +31,8 @@ public class PowerupController : MonoBehaviour {
 	
 	void Update () 
 	{
-		transform.Rotate(Vector3.up * Time.deltaTime * (500), Space.World);
-		transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - Time.deltaTime * (15));
+		transform.Rotate(Vector3.up * Time.deltaTime * 500, Space.World);
+		transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - Time.deltaTime * 15);
 		if(transform.position.z < -GUISettingss.verLimit){ Destroy(gameObject); }
 	}
 }
